@@ -38,8 +38,7 @@ public static class EngineLoop {
 			if (mb.gameObject.activeSelf && mb.enabled && started.Contains(mb)) Call(mb, "Update");
 		}
 		foreach (UnityEngine.Coroutine co in coroutines.ToArray()) {
-			if (co.done || !co.Ready) continue;
-			co.Step();
+			if (co.Ready) co.Step();
 		}
 		coroutines.RemoveAll(co => co.done);
 	}

@@ -49,9 +49,10 @@ public static class SceneFill {
 	static UnityEngine.Object New(Type type, string name, Component manager) {
 		if (type == typeof(Sprite)) return new Sprite { name = name };
 		GameObject obj = new GameObject(name);
-		if (type != typeof(SpriteRenderer)) obj.AddComponent<SpriteRenderer>();
+		SpriteRenderer renderer = obj.AddComponent<SpriteRenderer>();
 		if (type == typeof(GameObject)) return obj;
-		Component c = type == typeof(SpriteRenderer) ? obj.AddComponent<SpriteRenderer>() : obj.AddComponent(type);
+		if (type == typeof(SpriteRenderer)) return renderer;
+		Component c = obj.AddComponent(type);
 		if (c is MonoBehaviour) Fill(c, manager);
 		return c;
 	}
