@@ -115,7 +115,6 @@ public class GameManager : MonoBehaviour {
 
 	//ズームのコライダーから呼ばれる
 	public void OnUpCommon(string upname) {
-		TextClose();
 		UpscreenShow(upname, "upscreen");
 	}
 

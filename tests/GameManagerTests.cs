@@ -23,7 +23,7 @@ public class GameManagerTests {
 		Stage s = Stage.Build("04");
 		Run(s, "back", "tap GetSotugyou");
 		Assert.Equal("item_bunsyu", s.mana.up_screen.now_up);
-		Assert.Contains("text closed", Run(s, "tap OnUpCommon UP_scr03_locker_input"));
+		Run(s, "tap OnUpCommon UP_scr03_locker_input");
 		Assert.Equal(new[] { "item_bunsyu", "UP_scr03_locker_input" }, s.mana.up_screen.up_list);
 		Run(s, "back");
 		Assert.Equal("item_bunsyu", s.mana.up_screen.now_up);

@@ -63,6 +63,9 @@ public class PlaythroughTests {
 	public void Stage07() {
 		Stage s = Stage.Build("07");
 		Assert.Contains("text: ステージ07が始まった。", s.Report());
+		// The first look at the signboard shows its line over the zoom; later looks only zoom.
+		Assert.Contains("text: 看板を初めて見た。\nup: UP_st7_up_kanban1", Run(s, "back", "tap FastKanbanLook"));
+		Assert.DoesNotContain("text:", Run(s, "back", "tap FastKanbanLook"));
 		Run(s, "back", "tap GetTosyoCard", "back", "tap UiButtonInput", "back");
 		Assert.Contains("refused", Run(s, "tap FastKanbanLook"));
 		// たのしいかがく
