@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.ExceptionServices;
 using System.Text;
 using UnityEngine;
 using UnityEngine.Events;
@@ -140,11 +139,7 @@ public class Stage {
 		MethodInfo m = target.GetType().GetMethods().FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length)
 			?? throw new ArgumentException("no handler " + method + " with " + args.Length + " argument(s)");
 		object[] values = m.GetParameters().Select((p, i) => Convert.ChangeType(args[i], p.ParameterType, CultureInfo.InvariantCulture)).ToArray();
-		try {
-			m.Invoke(target, values);
-		} catch (TargetInvocationException e) {
-			ExceptionDispatchInfo.Throw(e.InnerException);
-		}
+		m.Invoke(target, BindingFlags.DoNotWrapExceptions, null, values, null);
 	}
 
 	/// <summary>What changed since the last report: sounds, lock events, text, up-screen, items,

@@ -51,11 +51,6 @@ public static class EngineLoop {
 			}
 			messages[(mb.GetType(), message)] = m;
 		}
-		try {
-			return m?.Invoke(mb, null);
-		} catch (TargetInvocationException e) {
-			System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
-			return null;
-		}
+		return m?.Invoke(mb, BindingFlags.DoNotWrapExceptions, null, null, null);
 	}
 }
