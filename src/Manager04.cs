@@ -70,8 +70,8 @@ public class Manager04 : GameManager
         public GameObject scr02_liblary_key02;
 
 
-        public List<SpriteRenderer> bookpage;
-        public List<SpriteRenderer> rods;
+        public List<GameObject> bookpage;
+        public List<GameObject> rods;
 
     }
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using UnityEngine;
 
 public static class MyExtention {
 	/// <summary>
@@ -8,9 +7,5 @@ public static class MyExtention {
 	/// </summary>
 	public static bool ListEqual<T>(this List<T> list, List<T> other) {
 		return list.SequenceEqual(other);
-	}
-
-	public static void SetActive(this Component component, bool value) {
-		component.gameObject.SetActive(value);
 	}
 }

@@ -60,6 +60,15 @@ public class PlaythroughTests {
 	}
 
 	[Fact]
+	public void Stage04RodAndBookPagesShowOneAtATime() {
+		Stage s = Stage.Build("04");
+		Assert.Contains("on: st04up.bookpage[1]\noff: st04up.bookpage[6]", Run(s, "back", "tap BookPager", "wait 0.5"));
+		Run(s, "tap GetRod", "back", "select item_rod1", "tap RodAction", "tap RodAction");
+		Assert.Contains("on: st04up.rods[3]\noff: st04up.rods[2]", Run(s, "tap RodAction"));
+		Assert.Contains("text: ロッドで紙飛行機に届いた。", Run(s, "tap KmihikoukiAction"));
+	}
+
+	[Fact]
 	public void Stage07() {
 		Stage s = Stage.Build("07");
 		Assert.Contains("text: ステージ07が始まった。", s.Report());
