@@ -49,9 +49,8 @@ public static class SceneFill {
 	static UnityEngine.Object New(Type type, string name, Component manager) {
 		if (type == typeof(Sprite)) return new Sprite { name = name };
 		GameObject obj = new GameObject(name);
-		SpriteRenderer renderer = obj.AddComponent<SpriteRenderer>();
+		obj.AddComponent<SpriteRenderer>();
 		if (type == typeof(GameObject)) return obj;
-		if (type == typeof(SpriteRenderer)) return renderer;
 		Component c = obj.AddComponent(type);
 		if (c is MonoBehaviour) Fill(c, manager);
 		return c;
