@@ -48,10 +48,10 @@ public class GameManager : MonoBehaviour {
 		public List<string> item_state = new List<string>();
 	}
 	[System.Serializable] public class UpScreenObj {
-		public string now_up = "";
-		public bool isUp;
 		public bool eventstop;
 		public List<string> up_list = new List<string>();
+		public bool isUp => up_list.Count > 0;
+		public string now_up => isUp ? up_list[up_list.Count - 1] : "";
 	}
 
 	/// <summary>
@@ -110,7 +110,6 @@ public class GameManager : MonoBehaviour {
 	/// </summary>
 	public void UpscreenShow(string upname, string layer, bool fade = false) {
 		up_screen.up_list.Add(upname);
-		UpscreenRefresh();
 	}
 
 	//ズームのコライダーから呼ばれる
@@ -125,17 +124,10 @@ public class GameManager : MonoBehaviour {
 		if (up_screen.up_list.Count > 0) {
 			up_screen.up_list.RemoveAt(up_screen.up_list.Count - 1);
 		}
-		UpscreenRefresh();
 	}
 
 	public void UpscreenClose(bool fade) {
 		up_screen.up_list.Clear();
-		UpscreenRefresh();
-	}
-
-	void UpscreenRefresh() {
-		up_screen.isUp = up_screen.up_list.Count > 0;
-		up_screen.now_up = up_screen.isUp ? up_screen.up_list[up_screen.up_list.Count - 1] : "";
 	}
 
 	public void ItemGet(string itemname, bool select = false, bool fade = true) {
