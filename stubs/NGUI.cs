@@ -1,5 +1,5 @@
 // Stand-in for the NGUI widgets and tweens that the scripts use: a label's text, a 2D sprite, and
-// tweens whose PlayForward records that they played forward. Nothing is drawn.
+// tweens. Nothing is drawn, so PlayForward does nothing.
 using UnityEngine;
 
 public class UILabel : MonoBehaviour {
@@ -9,9 +9,7 @@ public class UILabel : MonoBehaviour {
 public class UI2DSprite : MonoBehaviour { }
 
 public class UITweener : MonoBehaviour {
-	/// <summary>True once PlayForward has run.</summary>
-	public bool playedForward;
-	public void PlayForward() { playedForward = true; }
+	public void PlayForward() { }
 }
 
 public class TweenAlpha : UITweener { }
